@@ -208,3 +208,283 @@ int CAMSingleCapture(const char *lpszFileName, int nImageFormat, int nResSize)
 	PREVIEW;
 	return save(lpszFileName, nImageFormat, nResSize);
 }
+
+int CAMContinuousCapture(const char *lpszFileName, int nImageFormat, int nNumOfFiles, int nFrameRate)
+{
+	char name[4096];
+	const char *dot = strrchr(lpszFileName, '.'), *slash = strrchr(lpszFileName, '/');
+	int i, ret = CAM_SUCCESS;
+	OPEN;
+	CHECK(IN(nImageFormat, 0, 1) && nNumOfFiles >= 1);
+	CHECK(nFrameRate == 5 || nFrameRate == 10 || nFrameRate == 15);
+	PREVIEW;
+	if (!dot || (slash && dot < slash))
+		dot = lpszFileName + strlen(lpszFileName);
+	for (i = 1; i <= nNumOfFiles && ret == CAM_SUCCESS; i++)
+	{
+		snprintf(name, sizeof name, "%.*s%d%s", (int)(dot - lpszFileName), lpszFileName, i, dot);
+		ret = save(name, nImageFormat, cam.resMode);
+	}
+	return ret;
+}
+
+int CAMSingleCaptureEx(unsigned char *pbImage, int nResSize, int nColorSpace, int nReserved)
+{
+	int w, h;
+	OPEN;
+	CHECK(IN(nColorSpace, 0, 1) && size(nResSize, &w, &h));
+	PREVIEW;
+	memset(pbImage, 128, (size_t)w * h * (nColorSpace == 0 ? 2 : 3));
+	return CAM_SUCCESS;
+}
+
+int CAMGetLightMode(void)
+{
+	OPEN;
+	return cam.light;
+}
+
+int CAMSetLightMode(int nLightMode)
+{
+	OPEN;
+	CHECK(IN(nLightMode, 0, 3) || nLightMode == 16);
+	cam.light = nLightMode;
+	return CAM_SUCCESS;
+}
+
+int CAMGetDigitalZoom(void)
+{
+	OPEN;
+	return cam.zoom;
+}
+
+int CAMSetDigitalZoom(int nZoom)
+{
+	OPEN;
+	CHECK(IN(nZoom, 1, 4));
+	cam.zoom = nZoom;
+	return CAM_SUCCESS;
+}
+
+int CAMGetSensitivity(void)
+{
+	OPEN;
+	return cam.sensitivity;
+}
+
+int CAMSetSensitivity(int nSensitivity)
+{
+	OPEN;
+	CHECK(nSensitivity >= 0);
+	cam.sensitivity = nSensitivity;
+	return CAM_SUCCESS;
+}
+
+int CAMGetIris(int *pIris)
+{
+	OPEN;
+	*pIris = cam.iris;
+	return CAM_SUCCESS;
+}
+
+int CAMSetIris(int dwIris)
+{
+	OPEN;
+	CHECK(IN(dwIris, 1, 2));
+	cam.iris = dwIris;
+	return CAM_SUCCESS;
+}
+
+int CAMGetFlickerless(int *lpFlickerMode)
+{
+	OPEN;
+	*lpFlickerMode = cam.flicker;
+	return CAM_SUCCESS;
+}
+
+int CAMSetFlickerless(int dwFlickerMode)
+{
+	OPEN;
+	CHECK(IN(dwFlickerMode, 0, 2));
+	cam.flicker = dwFlickerMode;
+	return CAM_SUCCESS;
+}
+
+int CAMIlluminationOn(int bEnable)
+{
+	OPEN;
+	cam.led = bEnable != 0;
+	return CAM_SUCCESS;
+}
+
+int CAMGetIllumination(int *pBrightness)
+{
+	OPEN;
+	*pBrightness = cam.brightness;
+	return CAM_SUCCESS;
+}
+
+int CAMSetIllumination(int dwBrightness)
+{
+	OPEN;
+	CHECK(dwBrightness >= 0);
+	cam.brightness = dwBrightness;
+	return CAM_SUCCESS;
+}
+
+int CAMGetFlash(int *pFlash, int *pReserved)
+{
+	OPEN;
+	*pFlash = cam.flash;
+	return CAM_SUCCESS;
+}
+
+int CAMSetFlash(int dwFlash, int dwReserved)
+{
+	OPEN;
+	CHECK(IN(dwFlash, 0, 1));
+	cam.flash = dwFlash;
+	return CAM_SUCCESS;
+}
+
+int CAMGetDigitalFlashMode(int *lpDFMode, int *lpNumber, int *lpCaptureType, int *lpReserved)
+{
+	OPEN;
+	*lpDFMode = cam.dfMode;
+	*lpNumber = cam.dfNumber;
+	*lpCaptureType = cam.dfCaptureType;
+	return CAM_SUCCESS;
+}
+
+int CAMSetDigitalFlashMode(int bDFMode, int nNumber, int nCaptureType, int nReserved)
+{
+	OPEN;
+	CHECK(nNumber >= 0 && IN(nCaptureType, 0, 1));
+	cam.dfMode = bDFMode != 0;
+	cam.dfNumber = nNumber;
+	cam.dfCaptureType = nCaptureType;
+	return CAM_SUCCESS;
+}
+
+int CAMGetFocus(int *pFocus, int *pReserved)
+{
+	OPEN;
+	*pFocus = cam.focus;
+	return CAM_SUCCESS;
+}
+
+int CAMSetFocus(int dwFocus, int dwReserved)
+{
+	OPEN;
+	CHECK(dwFocus >= 0);
+	cam.focus = dwFocus;
+	cam.focusStatus = 0;
+	return CAM_SUCCESS;
+}
+
+int CAMAutoFocus(int dwAFMode, int *pReserved)
+{
+	OPEN;
+	CHECK(dwAFMode == 0);
+	PREVIEW;
+	cam.focusStatus = 1;
+	return CAM_SUCCESS;
+}
+
+int CAMGetFocusStatus(int *pFocusStatus)
+{
+	OPEN;
+	*pFocusStatus = cam.focusStatus;
+	return CAM_SUCCESS;
+}
+
+int CAMGetCaptureMode(int *pResMode, int *pCaptureMode)
+{
+	OPEN;
+	*pResMode = cam.resMode;
+	*pCaptureMode = cam.captureMode;
+	return CAM_SUCCESS;
+}
+
+int CAMSetCaptureMode(int nResMode, int dwCaptureMode)
+{
+	int w, h;
+	OPEN;
+	CHECK(size(nResMode, &w, &h) && IN(dwCaptureMode, 0, 1));
+	cam.resMode = nResMode;
+	cam.captureMode = dwCaptureMode;
+	return CAM_SUCCESS;
+}
+
+int CAMGetPreviewFrameRate(int *pStillCaptureMaxFps, int *pVideoCaptureMaxFps, int *pReserved1, int *pReserved2)
+{
+	OPEN;
+	*pStillCaptureMaxFps = cam.stillFps;
+	*pVideoCaptureMaxFps = cam.videoFps;
+	return CAM_SUCCESS;
+}
+
+int CAMSetPreviewFrameRate(int dwStillCaptureMaxFps, int dwVideoCaptureMaxFps, int dwReserved1, int dwReserved2)
+{
+	OPEN;
+	CHECK(IN(dwStillCaptureMaxFps, 0, 3) && IN(dwVideoCaptureMaxFps, 0, 3));
+	cam.stillFps = dwStillCaptureMaxFps;
+	cam.videoFps = dwVideoCaptureMaxFps;
+	return CAM_SUCCESS;
+}
+
+int CAMGetVideoCaptureSettings(int *pVideoCaptureFormat, int *pQuality, int *pAudio, int *pReserved1, int *pReserved2)
+{
+	OPEN;
+	*pVideoCaptureFormat = cam.videoFormat;
+	*pQuality = cam.videoQuality;
+	*pAudio = cam.audio;
+	return CAM_SUCCESS;
+}
+
+int CAMSetVideoCaptureSettings(int dwVideoCaptureFormat, int dwQuality, int dwAudio, int dwReserved1, int dwReserved2)
+{
+	OPEN;
+	CHECK(dwVideoCaptureFormat == 0 && IN(dwQuality, 0, 3) && IN(dwAudio, 0, 1));
+	cam.videoFormat = dwVideoCaptureFormat;
+	cam.videoQuality = dwQuality;
+	cam.audio = dwAudio;
+	return CAM_SUCCESS;
+}
+
+int CAMStartVideoCapture(const char *lpszFileName, int nResSize, int dwReserved)
+{
+	int w, h;
+	FILE *f;
+	OPEN;
+	CHECK(size(nResSize, &w, &h));
+	PREVIEW;
+	if (!(f = fopen(lpszFileName, "wb")) || fclose(f))
+		return CAM_FILE_ERROR;
+	snprintf(cam.videoFile, sizeof cam.videoFile, "%s", lpszFileName);
+	cam.video = 1;
+	return CAM_SUCCESS;
+}
+
+int CAMStopVideoCapture(int dwReserved)
+{
+	OPEN;
+	if (!cam.video)
+		return CAM_NOT_STARTED;
+	cam.video = 0;
+	return CAM_SUCCESS;
+}
+
+int CAMWaitForVideoEncode(int dwMilliseconds, int *pReserved, int dwReserved)
+{
+	OPEN;
+	return CAM_SUCCESS;
+}
+
+int CAMCancelVideoEncode(int dwReserved)
+{
+	OPEN;
+	if (cam.videoFile[0])
+		remove(cam.videoFile);
+	return CAM_SUCCESS;
+}

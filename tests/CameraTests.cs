@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 using Def = Obbetia.CameraLibNet.Def;
 using Api = Obbetia.CameraLibNet.Api;
@@ -97,6 +98,7 @@ namespace Obbetia.Tests
 			Assert.Equal(Def.CAM_NOTOPENED, Api.CAMStartPreview(IntPtr.Zero, 0, 0, 99));
 			Assert.Equal(Def.CAM_NOTOPENED, Api.CAMGetImageSettings(ref set));
 			Assert.Equal(Def.CAM_NOTOPENED, Api.CAMSingleCapture(Path.Combine(dir, "a.jpg"), 7, Def.CAM_VGA));
+			Assert.Equal(Def.CAM_NOTOPENED, Api.CAMGetLightMode());
 		}
 
 		[Fact]
@@ -129,6 +131,136 @@ namespace Obbetia.Tests
 			OpenWithPreview(Def.CAM_VGA);
 			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSingleCapture(jpeg, Def.CAM_JPEG, Def.CAM_VGA | Def.CAM_ROTATE_90));
 			Assert.Equal((0xC0, 480, 640, 8), ReadJpeg(jpeg));
+		}
+
+		[Fact]
+		public void ContinuousCaptureNumbersTheFilesAtTheCaptureModesResolution()
+		{
+			OpenWithPreview(Def.CAM_VGA);
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetCaptureMode(Def.CAM_QVGA | Def.CAM_ROTATE_270, Def.CAM_STILLCAPTURE_MODE));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMContinuousCapture(Path.Combine(dir, "shot.jpg"), Def.CAM_JPEG, 3, Def.CAM_10FPS));
+			Assert.Equal(new[] { "shot1.jpg", "shot2.jpg", "shot3.jpg" }, Array.ConvertAll(Directory.GetFiles(dir), Path.GetFileName).OrderBy(n => n));
+			Assert.Equal((0xC0, 240, 320, 8), ReadJpeg(Path.Combine(dir, "shot3.jpg")));
+		}
+
+		[Fact]
+		public void SingleCaptureExFillsExactlyThePictureInEachColorSpace()
+		{
+			byte[] image = new byte[320 * 240 * 3 + 1];
+			OpenWithPreview(Def.CAM_VGA);
+			foreach (int colorSpace in new[] { Def.CAM_YUV422, Def.CAM_RGB888 })
+			{
+				int length = 320 * 240 * (colorSpace == Def.CAM_YUV422 ? 2 : 3);
+				Array.Fill(image, (byte)7);
+				Assert.Equal(Def.CAM_SUCCESS, Api.CAMSingleCaptureEx(ref image[0], Def.CAM_QVGA, colorSpace, 0));
+				Assert.All(image[..length], b => Assert.Equal(128, b));
+				Assert.All(image[length..], b => Assert.Equal(7, b));
+			}
+		}
+
+		[Fact]
+		public void PictureSettingsAreKept()
+		{
+			int iris = 0, flicker = 0;
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMOpen());
+			Assert.Equal((Def.CAM_LIGHT_AUTO, Def.CAM_ZOOM_NONE), (Api.CAMGetLightMode(), Api.CAMGetDigitalZoom()));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetLightMode(Def.CAM_DIMLIGHT));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetDigitalZoom(Def.CAM_ZOOM_30));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetSensitivity(200));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetIris(Def.CAM_IRIS_70));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetFlickerless(Def.CAM_FLICKER_60));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMGetIris(ref iris));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMGetFlickerless(ref flicker));
+			Assert.Equal((Def.CAM_DIMLIGHT, Def.CAM_ZOOM_30, 200, Def.CAM_IRIS_70, Def.CAM_FLICKER_60),
+				(Api.CAMGetLightMode(), Api.CAMGetDigitalZoom(), Api.CAMGetSensitivity(), iris, flicker));
+		}
+
+		[Fact]
+		public void LightsAreKept()
+		{
+			int brightness = 0, flash = 0, number = 0, captureType = 0, reserved = 0;
+			bool digitalFlash = false;
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMOpen());
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMIlluminationOn(true));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetIllumination(3));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetFlash(Def.CAM_FLASH_ENABLE, 0));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetDigitalFlashMode(true, 4, Def.CAM_CAP_MSHUTTER, 0));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMGetIllumination(ref brightness));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMGetFlash(ref flash, ref reserved));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMGetDigitalFlashMode(ref digitalFlash, ref number, ref captureType, ref reserved));
+			Assert.Equal((3, Def.CAM_FLASH_ENABLE, true, 4, Def.CAM_CAP_MSHUTTER), (brightness, flash, digitalFlash, number, captureType));
+		}
+
+		[Fact]
+		public void FocusIsSetOrFoundAutomatically()
+		{
+			int focus = 0, status = -1, reserved = 0;
+			OpenWithPreview(Def.CAM_VGA);
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMAutoFocus(Def.CAM_AF_NORMAL, ref reserved));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMGetFocusStatus(ref status));
+			Assert.Equal(1, status);
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetFocus(5, 0));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMGetFocus(ref focus, ref reserved));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMGetFocusStatus(ref status));
+			Assert.Equal((5, 0), (focus, status));
+		}
+
+		[Fact]
+		public void VideoSettingsAndCapture()
+		{
+			int res = 0, mode = -1, still = 0, video = 0, format = -1, quality = 0, audio = -1, r1 = 0, r2 = 0;
+			string file = Path.Combine(dir, "movie.wmv");
+			OpenWithPreview(Def.CAM_VGA);
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMGetCaptureMode(ref res, ref mode));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMGetPreviewFrameRate(ref still, ref video, ref r1, ref r2));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMGetVideoCaptureSettings(ref format, ref quality, ref audio, ref r1, ref r2));
+			Assert.Equal((Def.CAM_VGA, Def.CAM_STILLCAPTURE_MODE, Def.CAM_MAXFRAMERATE_NORMAL, Def.CAM_MAXFRAMERATE_NORMAL),
+				(res, mode, still, video));
+			Assert.Equal((Def.CAM_VIDEOFORMAT_WMV, Def.CAM_VIDEO_NORMAL, Def.CAM_VIDEO_AUDIO), (format, quality, audio));
+
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetCaptureMode(Def.CAM_QVGA, Def.CAM_VIDEOCAPTURE_MODE));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetPreviewFrameRate(Def.CAM_MAXFRAMERATE_LOW, Def.CAM_MAXFRAMERATE_HIGHEST, 0, 0));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetVideoCaptureSettings(Def.CAM_VIDEOFORMAT_WMV, Def.CAM_VIDEO_HIGH, Def.CAM_VIDEO_NOAUDIO, 0, 0));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMGetCaptureMode(ref res, ref mode));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMGetPreviewFrameRate(ref still, ref video, ref r1, ref r2));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMGetVideoCaptureSettings(ref format, ref quality, ref audio, ref r1, ref r2));
+			Assert.Equal((Def.CAM_QVGA, Def.CAM_VIDEOCAPTURE_MODE, Def.CAM_MAXFRAMERATE_LOW, Def.CAM_MAXFRAMERATE_HIGHEST),
+				(res, mode, still, video));
+			Assert.Equal((Def.CAM_VIDEO_HIGH, Def.CAM_VIDEO_NOAUDIO), (quality, audio));
+
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMStartVideoCapture(file, Def.CAM_QVGA, 0));
+			Assert.Equal(0, new FileInfo(file).Length);
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMStopVideoCapture(0));
+			Assert.Equal(Def.CAM_NOT_STARTED, Api.CAMStopVideoCapture(0));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMWaitForVideoEncode(1000, ref r1, 0));
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMCancelVideoEncode(0));
+			Assert.False(File.Exists(file));
+		}
+
+		[Fact]
+		public void SettingsRefuseValuesOutsideTheirRange()
+		{
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMOpen());
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetLightMode(Def.CAM_DIMLIGHT));
+			Assert.Equal(Def.CAM_INVALID_PARAM, Api.CAMSetLightMode(4));
+			Assert.Equal(Def.CAM_DIMLIGHT, Api.CAMGetLightMode());
+			Assert.Equal(Def.CAM_INVALID_PARAM, Api.CAMSetSensitivity(-1));
+			Assert.Equal(Def.CAM_INVALID_PARAM, Api.CAMSetIllumination(-1));
+			Assert.Equal(Def.CAM_INVALID_PARAM, Api.CAMSetFocus(-1, 0));
+			Assert.Equal(Def.CAM_INVALID_PARAM, Api.CAMSetDigitalFlashMode(true, -1, 0, 0));
+		}
+
+		[Fact]
+		public void CapturesAndAutoFocusNeedThePreview()
+		{
+			int reserved = 0;
+			byte[] image = new byte[320 * 240 * 3];
+			Assert.Equal(Def.CAM_SUCCESS, Api.CAMOpen());
+			Assert.Equal(Def.CAM_NOT_STARTED, Api.CAMContinuousCapture(Path.Combine(dir, "shot.jpg"), Def.CAM_JPEG, 2, Def.CAM_5FPS));
+			Assert.Equal(Def.CAM_NOT_STARTED, Api.CAMSingleCaptureEx(ref image[0], Def.CAM_QVGA, Def.CAM_RGB888, 0));
+			Assert.Equal(Def.CAM_NOT_STARTED, Api.CAMAutoFocus(Def.CAM_AF_NORMAL, ref reserved));
+			Assert.Equal(Def.CAM_NOT_STARTED, Api.CAMStartVideoCapture(Path.Combine(dir, "movie.wmv"), Def.CAM_QVGA, 0));
+			Assert.Empty(Directory.GetFiles(dir));
 		}
 	}
 }
