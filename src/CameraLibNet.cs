@@ -177,8 +177,8 @@ namespace Obbetia
 		}
 
 		/// <summary>
-		/// Public wrappers over dllApi. Each one returns the native status code, or 0 if the call
-		/// threw.
+		/// Public wrappers over dllApi. Each one returns the native status code, or CAM_INTERNAL_ERROR if
+		/// the call threw.
 		/// </summary>
 		public class Api
 		{
@@ -187,13 +187,13 @@ namespace Obbetia
 				int ret = 0;
 				try 
 				{
-					// Any exception from the native call is discarded and the initial 0 is
-					// returned, so a caller cannot tell a thrown exception from CAM_SUCCESS by the
+					// Any exception from the native call is discarded and CAM_INTERNAL_ERROR is
+					// returned, so a caller never takes a thrown exception for CAM_SUCCESS by the
 					// return value alone. Every wrapper in Api follows this pattern.
 					ret = dllApi.CAMOpen();
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -206,7 +206,7 @@ namespace Obbetia
 					ret = dllApi.CAMClose();
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -222,7 +222,7 @@ namespace Obbetia
 					ret = dllApi.CAMStartPreview(hWnd, nX, nY, nResSize);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -235,7 +235,7 @@ namespace Obbetia
 					ret = dllApi.CAMStopPreview();
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -252,7 +252,7 @@ namespace Obbetia
 					ret = dllApi.CAMSingleCapture(lpszFileName, nImageFormat, nResSize);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -269,7 +269,7 @@ namespace Obbetia
 					ret = dllApi.CAMGetImageSettings(ref lpImageSettings);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -282,7 +282,7 @@ namespace Obbetia
 					ret = dllApi.CAMSetImageSettings(ref lpImageSettings);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -298,7 +298,7 @@ namespace Obbetia
 					ret = dllApi.CAMContinuousCapture(lpszFileName, nImageFormat, nNumOfFiles, nFrameRate);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -309,12 +309,12 @@ namespace Obbetia
 				try 
 				{
 					// This getter returns the mode itself rather than a status, so 0 can mean
-					// CAM_LIGHT_AUTO, a caught exception, or CAM_SUCCESS alike. Negative values
+					// CAM_LIGHT_AUTO or CAM_SUCCESS alike. Negative values
 					// line up with the Def error codes.
 					ret = dllApi.CAMGetLightMode();
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 				return ret;
 			}
 
@@ -326,7 +326,7 @@ namespace Obbetia
 					ret = dllApi.CAMSetLightMode(nLightMode);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -341,7 +341,7 @@ namespace Obbetia
 					ret = dllApi.CAMGetDigitalZoom();
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 				return ret;
 			}
 
@@ -353,7 +353,7 @@ namespace Obbetia
 					ret =  dllApi.CAMSetDigitalZoom(nZoom);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -363,12 +363,12 @@ namespace Obbetia
 				int ret = 0;
 				try 
 				{
-					// The sensitivity comes back as the return value, so the 0 fallback after an
-					// exception cannot be told apart from a real reading of 0.
+					// The sensitivity comes back as the return value, and a caught
+					// exception gives CAM_INTERNAL_ERROR in its place.
 					ret = dllApi.CAMGetSensitivity();
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -381,7 +381,7 @@ namespace Obbetia
 					ret = dllApi.CAMSetSensitivity(nSensitivity);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -394,7 +394,7 @@ namespace Obbetia
 					ret = dllApi.CAMRedrawPreview();
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -414,7 +414,7 @@ namespace Obbetia
 					ret = dllApi.CAMSingleCaptureEx(ref pbImage, nResSize, nColorSpace, nReserved);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -427,7 +427,7 @@ namespace Obbetia
 					ret = dllApi.CAMIlluminationOn(bEnable);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -440,7 +440,7 @@ namespace Obbetia
 					ret = dllApi.CAMGetIllumination(ref pBrightness);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -453,7 +453,7 @@ namespace Obbetia
 					ret = dllApi.CAMSetIllumination(dwBrightness);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -466,7 +466,7 @@ namespace Obbetia
 					ret = dllApi.CAMGetIris(ref pIris);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -479,7 +479,7 @@ namespace Obbetia
 					ret = dllApi.CAMSetIris(dwIris);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -492,7 +492,7 @@ namespace Obbetia
 					ret = dllApi.CAMGetFlickerless(ref lpFlickerMode);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -505,7 +505,7 @@ namespace Obbetia
 					ret = dllApi.CAMSetFlickerless(dwFlickerMode);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -522,7 +522,7 @@ namespace Obbetia
 					ret = dllApi.CAMGetDigitalFlashMode(ref lpDFMode, ref lpNumber, ref lpCaptureType, ref lpReserved);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -535,7 +535,7 @@ namespace Obbetia
 					ret = dllApi.CAMSetDigitalFlashMode(bDFMode, nNumber, nCaptureType, nReserved);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -548,7 +548,7 @@ namespace Obbetia
 					ret = dllApi.CAMGetFlash(ref pFlash, ref pReserved);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -561,7 +561,7 @@ namespace Obbetia
 					ret = dllApi.CAMSetFlash(dwFlash, dwReserved);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -574,7 +574,7 @@ namespace Obbetia
 					ret = dllApi.CAMGetFocus(ref pFocus, ref pReserved); 
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -587,7 +587,7 @@ namespace Obbetia
 					ret = dllApi.CAMSetFocus(dwFocus, dwReserved);
 				}
 				catch (Exception)
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -600,7 +600,7 @@ namespace Obbetia
 					ret = dllApi.CAMGetFocusStatus(ref pFocusStatus);
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -613,7 +613,7 @@ namespace Obbetia
 					ret = dllApi.CAMAutoFocus(dwAFMode, ref pReserved);
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -626,7 +626,7 @@ namespace Obbetia
 					ret = dllApi.CAMGetPreviewMode(ref pPreviewMode, ref pReserved);
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -639,7 +639,7 @@ namespace Obbetia
 					ret = dllApi.CAMSetPreviewMode(dwPreviewMode, dwReserved);
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -655,7 +655,7 @@ namespace Obbetia
 					ret = dllApi.CAMGetVideoCaptureSettings(ref pVideoCaptureFormat, ref pQuality, ref pAudio, ref pReserved1, ref pReserved2);
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -668,7 +668,7 @@ namespace Obbetia
 					ret = dllApi.CAMSetVideoCaptureSettings(dwVideoCaptureFormat, dwQuality, dwAudio, dwReserved1, dwReserved2);
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -681,7 +681,7 @@ namespace Obbetia
 					ret = dllApi.CAMGetPreviewFrameRate(ref pStillCaptureMaxFps, ref pVideoCaptureMaxFps, ref pReserved1, ref pReserved2);
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -698,7 +698,7 @@ namespace Obbetia
 					ret = dllApi.CAMSetPreviewFrameRate(dwStillCaptureMaxFps, dwVideoCaptureMaxFps, dwReserved1, dwReserved2);
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -711,7 +711,7 @@ namespace Obbetia
 					ret = dllApi.CAMGetCaptureMode(ref pResMode, ref pCaptureMode);
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -727,7 +727,7 @@ namespace Obbetia
 					ret = dllApi.CAMSetCaptureMode(nResMode, dwCaptureMode);
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -744,7 +744,7 @@ namespace Obbetia
 					ret = dllApi.CAMStartVideoCapture(lpszFileName, nResSize, dwReserved);;
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -757,7 +757,7 @@ namespace Obbetia
 					ret = dllApi.CAMStopVideoCapture(dwReserved);;
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -773,7 +773,7 @@ namespace Obbetia
 					ret = dllApi.CAMWaitForVideoEncode(dwMilliseconds, ref pReserved, dwReserved);;
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}
@@ -786,7 +786,7 @@ namespace Obbetia
 					ret = dllApi.CAMCancelVideoEncode(dwReserved);;
 				}
 				catch (Exception )
-				{}
+				{ ret = Def.CAM_INTERNAL_ERROR; }
 
 				return ret;
 			}

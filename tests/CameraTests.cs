@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Runtime.Loader;
 using Xunit;
 using Def = Obbetia.CameraLibNet.Def;
 using Api = Obbetia.CameraLibNet.Api;
@@ -44,6 +46,18 @@ namespace Obbetia.Tests
 			return (0, 0, 0, q0);
 		}
 
+		/// <summary>
+		/// Loads a second copy of CameraLibNet that looks for CameraLib.dll in a missing folder.
+		/// </summary>
+		class WithoutCameraLib : AssemblyLoadContext
+		{
+			protected override IntPtr LoadUnmanagedDll(string name) => NativeLibrary.Load(Path.Combine(AppContext.BaseDirectory, "none", name));
+		}
+
+		static readonly Type apiWithoutCameraLib = new WithoutCameraLib().LoadFromAssemblyPath(typeof(Api).Assembly.Location).GetType(typeof(Api).FullName);
+
+		static object CallWithoutCameraLib(string name, params object[] args) => apiWithoutCameraLib.GetMethod(name).Invoke(null, args);
+
 		[Fact]
 		public void OpensAndCloses()
 		{
@@ -51,6 +65,7 @@ namespace Obbetia.Tests
 			Assert.Equal(Def.CAM_OPENERROR, Api.CAMOpen());
 			Assert.Equal(Def.CAM_SUCCESS, Api.CAMClose());
 			Assert.Equal(Def.CAM_NOTOPENED, Api.CAMClose());
+			Assert.Equal(Def.CAM_INTERNAL_ERROR, CallWithoutCameraLib("CAMOpen"));
 		}
 
 		[Fact]
@@ -83,6 +98,7 @@ namespace Obbetia.Tests
 			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSetImageSettings(ref set));
 			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSingleCapture(jpeg, Def.CAM_JPEG, Def.CAM_VGA));
 			Assert.Equal((0xC2, 640, 480, 2), ReadJpeg(jpeg));
+			Assert.Equal(Def.CAM_INTERNAL_ERROR, CallWithoutCameraLib("CAMSingleCapture", jpeg, Def.CAM_JPEG, Def.CAM_VGA));
 
 			Assert.Equal(Def.CAM_SUCCESS, Api.CAMSingleCapture(bmp, Def.CAM_BMP, Def.CAM_1PER9VGA));
 			byte[] b = File.ReadAllBytes(bmp);
@@ -235,6 +251,7 @@ namespace Obbetia.Tests
 			Assert.Equal(Def.CAM_SUCCESS, Api.CAMWaitForVideoEncode(1000, ref r1, 0));
 			Assert.Equal(Def.CAM_SUCCESS, Api.CAMCancelVideoEncode(0));
 			Assert.False(File.Exists(file));
+			Assert.Equal(Def.CAM_INTERNAL_ERROR, CallWithoutCameraLib("CAMStartVideoCapture", file, Def.CAM_QVGA, 0));
 		}
 
 		[Fact]
