@@ -741,7 +741,7 @@ namespace Obbetia
 				int ret = 0;
 				try 
 				{
-					ret = dllApi.CAMStartVideoCapture(lpszFileName, nResSize, dwReserved);;
+					ret = dllApi.CAMStartVideoCapture(lpszFileName, nResSize, dwReserved);
 				}
 				catch (Exception )
 				{ ret = Def.CAM_INTERNAL_ERROR; }
@@ -754,7 +754,7 @@ namespace Obbetia
 				int ret = 0;
 				try 
 				{
-					ret = dllApi.CAMStopVideoCapture(dwReserved);;
+					ret = dllApi.CAMStopVideoCapture(dwReserved);
 				}
 				catch (Exception )
 				{ ret = Def.CAM_INTERNAL_ERROR; }
@@ -770,7 +770,7 @@ namespace Obbetia
 				int ret = 0;
 				try 
 				{
-					ret = dllApi.CAMWaitForVideoEncode(dwMilliseconds, ref pReserved, dwReserved);;
+					ret = dllApi.CAMWaitForVideoEncode(dwMilliseconds, ref pReserved, dwReserved);
 				}
 				catch (Exception )
 				{ ret = Def.CAM_INTERNAL_ERROR; }
@@ -783,7 +783,7 @@ namespace Obbetia
 				int ret = 0;
 				try 
 				{
-					ret = dllApi.CAMCancelVideoEncode(dwReserved);;
+					ret = dllApi.CAMCancelVideoEncode(dwReserved);
 				}
 				catch (Exception )
 				{ ret = Def.CAM_INTERNAL_ERROR; }
