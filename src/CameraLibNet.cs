@@ -157,7 +157,7 @@ namespace Obbetia
 			/// <summary>
 			/// Evaluates to 0x0968, 8 above CAM_WM_CAPTURE.
 			/// </summary>
-			public const int CAM_WM_AUTOSTOPVCAP				= (0x0960 + 0x0008);	// auto stop video capture
+			public const int CAM_WM_AUTOSTOPVCAP				= (CAM_WM_CAPTURE + 0x0008);	// auto stop video capture
 
 			//error code for video capture auto stop
 			public const int CAM_VCAP_FILE_COMPLETED			= 0;	// capture success
